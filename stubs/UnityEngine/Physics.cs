@@ -1,0 +1,37 @@
+// A stand-in for the Unity engine: colliders and the raycast the scripts call.
+using System;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		public int value;
+		public static implicit operator int(LayerMask mask) => mask.value;
+	}
+
+	public class Collider : Component { }
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh;
+	}
+
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		public bool isTrigger;
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public Collider collider;
+	}
+
+	public static class Physics
+	{
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) {
+			throw new NotImplementedException("comes with the physics");
+		}
+	}
+}
