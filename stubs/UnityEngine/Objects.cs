@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,13 +14,38 @@ namespace UnityEngine
 		// The scripts test an object for being there, as in `if(gMan)`: false for null and for a destroyed object.
 		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
+		// Copies the whole hierarchy: a field that points inside the original points at the copy.
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent) {
-			throw new NotImplementedException("the copy comes with the frame loop");
+			var copies = new Dictionary<Object, Object>();
+			var objects = new List<GameObject>();
+			original.Collect(objects);
+			foreach (GameObject g in objects) {
+				copies[g] = (Object)g.MemberwiseClone();
+				foreach (Component c in g.components) copies[c] = (Object)c.MemberwiseClone();
+			}
+			foreach (Object copy in copies.Values) {
+				for (Type t = copy.GetType(); t != null; t = t.BaseType) {
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						if (f.GetValue(copy) is Object value && copies.TryGetValue(value, out Object mapped)) f.SetValue(copy, mapped);
+					}
+				}
+				if (copy is Renderer r && r.ownMaterial != null) r.ownMaterial = new Material(r.ownMaterial);
+			}
+			foreach (GameObject g in objects) {
+				var copy = (GameObject)copies[g];
+				copy.components = g.components.ConvertAll(c => (Component)copies[c]);
+				copy.transform.children = g.transform.children.ConvertAll(c => (Transform)copies[c]);
+				GameObject.scene.Add(copy);
+			}
+			var clone = (GameObject)copies[original];
+			clone.transform.parent = parent;
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
+			return clone;
 		}
 
-		public static void Destroy(Object obj) {
-			throw new NotImplementedException("comes with the frame loop");
-		}
+		// The object goes at the end of the frame.
+		public static void Destroy(Object obj) { Application.doomed.Add(obj); }
 
 		public static T[] FindObjectsOfType<T>() =>
 			GameObject.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
@@ -54,6 +80,19 @@ namespace UnityEngine
 			T c = new T { gameObject = this };
 			components.Add(c);
 			return c;
+		}
+
+		internal void Collect(List<GameObject> into) {
+			into.Add(this);
+			foreach (Transform child in transform.children) child.gameObject.Collect(into);
+		}
+
+		// Gone with its children.
+		internal void Discard() {
+			destroyed = true;
+			components.ForEach(c => c.destroyed = true);
+			scene.Remove(this);
+			transform.children.ForEach(c => c.gameObject.Discard());
 		}
 
 		public static GameObject Find(string name) => scene.Find(g => g.name == name && g.activeInHierarchy);

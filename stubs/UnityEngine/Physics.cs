@@ -1,6 +1,4 @@
 // A stand-in for the Unity engine: colliders and the raycast the scripts call.
-using System;
-
 namespace UnityEngine
 {
 	public struct LayerMask
@@ -31,7 +29,12 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) {
-			throw new NotImplementedException("comes with the physics");
+			hit = default; // the rays come with the physics
+			return false;
+		}
+
+		internal static void Contacts() {
+			// Trigger contacts come with the physics.
 		}
 	}
 }
