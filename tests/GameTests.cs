@@ -16,6 +16,18 @@ public class GameTests
 	static GameManager gMan => Find<GameManager>();
 	static RVController rv => Find<RVController>();
 	static string Sound(Component c) => c.GetComponent<AudioSource>().clip.name;
+	static int Health => rv.healthIcons.Count(icon => icon.activeSelf);
+
+	// A copy of a prefab at the RV, at the height the water spawns it.
+	static GameObject Drop(GameObject prefab, float height) {
+		Vector3 at = rv.transform.position;
+		return Object.Instantiate(prefab, new Vector3(at.x, height, at.z), Quaternion.identity, null);
+	}
+
+	static float Surface(Vector3 at) {
+		Physics.Raycast(at + Vector3.up * 2, -Vector3.up, out RaycastHit hit, 100f, 1 << 4);
+		return hit.point.y;
+	}
 
 	[Fact]
 	public void LogoGoesToTheMenuByKeyOrAfterThirteenSeconds() {
@@ -86,6 +98,7 @@ public class GameTests
 	[Fact]
 	public void TheRVOpensPaddlesWhereTheCameraLooksAndCloses() {
 		Load("Main");
+		Find<Water>().maxFloatsam = 0; // no ripple on the way to boost it
 		Play("0.1 Fire2");
 		Assert.True(rv.anim.GetBool("Open"));
 		Assert.Equal("rv0", Sound(rv));
@@ -154,5 +167,96 @@ public class GameTests
 		Assert.True(gMan.won);
 		Play("5");
 		Assert.Equal("WinScreen", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheRVAndTheDebrisFloatOnTheWater() {
+		Load("Main");
+		Play("2");
+		Assert.Equal(Surface(rv.transform.position), rv.rvObject.position.y, 0.1f);
+		Assert.Equal(Surface(rv.transform.position) + 0.1f, rv.rvMesh.GetComponent<SkinnedMeshRenderer>().material.GetFloat("_FoamHeight"), 0.05f);
+		Floatsam debris = Find<Floatsam>();
+		Assert.Equal(Surface(debris.transform.position), debris.propModel.position.y, 0.15f);
+		Load("Menu");
+		Play("1");
+		debris = Find<Floatsam>();
+		Assert.Equal(Surface(debris.transform.position), debris.propModel.position.y, 0.15f);
+	}
+
+	[Fact]
+	public void SurvivorsAreRescuedByHoldingFire1() {
+		Load("Main");
+		Play("0.5");
+		Assert.True(gMan.lClick.activeSelf);
+		Play("0.1 Fire2");
+		Play("0.5 Fire1");
+		Assert.Equal(0.5f, gMan.lClickFill.fillAmount, 0.05f);
+		Play("0.1");
+		Assert.Equal(0f, gMan.lClickFill.fillAmount);
+		Play("1.1 Fire1");
+		Assert.DoesNotContain(Object.FindObjectsOfType<Human>(), h => h.transform.parent == null);
+		Assert.False(gMan.lClick.activeSelf);
+		Assert.Equal("1/10", gMan.rescues.text);
+		Assert.Equal(1.2f, gMan.difficulty, 0.001f);
+		Assert.Equal("music4", gMan.soundTrack.clip.name);
+		Load("Main");
+		gMan.rescued = 1;
+		Play("0.5");
+		Play("0.1 Fire2");
+		Play("1.1 Fire1");
+		Assert.Equal("2/10", gMan.rescues.text);
+		Assert.Equal("music5", gMan.soundTrack.clip.name);
+		Assert.True(gMan.GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void DebrisHurtsTheOpenRVUntilItDies() {
+		Load("Main");
+		GameObject debris = Find<Water>().floatSam[0];
+		Drop(debris, -0.5f);
+		Play("0.2");
+		Assert.Equal(3, Health);
+		for (int hits = 1; hits <= 3; hits++) {
+			Play("0.1 Fire2");
+			Drop(debris, -0.5f);
+			Play("0.2");
+			Assert.Equal(3 - hits, Health);
+			Assert.False(rv.anim.GetBool("Open"));
+			Assert.Equal("rv3", Sound(rv));
+		}
+		Assert.True(gMan.dead);
+		Assert.Equal("music2", gMan.soundTrack.clip.name);
+		Play("9.5");
+		Assert.Equal("Main", Application.loadedLevelName);
+		Play("0.5");
+		Assert.Equal("DeathScreen", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void WavesHurtShakeAndKill() {
+		Load("Main");
+		Play("0.1 Fire2");
+		Drop(Find<Water>().tidalWaves[0], -1.2f);
+		Play("0.1");
+		Assert.Equal(2, Health);
+		Assert.False(rv.anim.GetBool("Open"));
+		Assert.True((float)typeof(MouseOrbit).GetField("shakeAmount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(rv.mCam) > 0f);
+		Assert.True(rv.inertia.z > 0f);
+		Load("Main");
+		Play("0.1 p");
+		Drop(Find<Water>().boss, -1.2f);
+		Play("0.1");
+		Assert.True(gMan.dead);
+		Assert.Equal(0, rv.health);
+	}
+
+	[Fact]
+	public void SpeedRipplesRaiseTheTopSpeed() {
+		Load("Main");
+		Play("0.1");
+		float top = rv.clampSpeed;
+		Drop(Find<Water>().floatSam[2], -0.5f);
+		Play("0.2");
+		Assert.True(rv.clampSpeed > top + 2.5f);
 	}
 }
