@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	public const float frameLength = 1f / 60f;
+	const float frameLength = 1f / 60f;
 
 	public static void Main() {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;

@@ -75,7 +75,7 @@ namespace UnityEngine
 		}
 
 		static void Tell(Collider to, Collider other) {
-			foreach (MonoBehaviour b in to.gameObject.components.OfType<MonoBehaviour>().ToList()) Application.Call(b, "OnTriggerEnter", other);
+			foreach (MonoBehaviour b in to.gameObject.components.OfType<MonoBehaviour>()) Application.Call(b, "OnTriggerEnter", other);
 		}
 	}
 }
