@@ -179,22 +179,22 @@ public class Water : MonoBehaviour
 			for (int x = 0; x < xVertices; x++, i++)
 			{
 				//get our perlin
-				float a;
+				float waveNoise;
 				//if not main menu, use the set vars
 				if(!mainMenu)
-					a = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time *  gMan.enviroVars.waveSpeed), (y * 0.1f) + (chunkPos.y * 16 * 0.1f) + (Time.time * gMan.enviroVars.waveSpeed)) * gMan.enviroVars.waveSize;
+					waveNoise = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time *  gMan.enviroVars.waveSpeed), (y * 0.1f) + (chunkPos.y * 16 * 0.1f) + (Time.time * gMan.enviroVars.waveSpeed)) * gMan.enviroVars.waveSize;
 				else
-					a = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time * 0.1f), (y * 0.1f) + (chunkPos.y * 16 * 0.1f) + (Time.time * 0.1f)) * 0.03f;
-				float b = Time.time * distortSpeed;
-				float c = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time * 0.5f), (y * 0.2f) + (chunkPos.y * 16 * 0.2f) + (Time.time * 0.5f)) * 0.5f;
+					waveNoise = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time * 0.1f), (y * 0.1f) + (chunkPos.y * 16 * 0.1f) + (Time.time * 0.1f)) * 0.03f;
+				float distortTime = Time.time * distortSpeed;
+				float ripple = Mathf.PerlinNoise((x * 0.2f) + (chunkPos.x * 16 * 0.2f) + (Time.time * 0.5f), (y * 0.2f) + (chunkPos.y * 16 * 0.2f) + (Time.time * 0.5f)) * 0.5f;
 				// Wave height is the configured wave noise plus a fixed faster ripple of up to
 				// 0.5.
-				waterSim[x, y].x = a + c;
+				waterSim[x, y].x = waveNoise + ripple;
 				// Assign the latest matrix values
 				vertices[(y * xVertices) + x] = new Vector3((x * 2) - areaSize, waterSim[x,y].x, (y * 2) - areaSize);
 				normals[(y * xVertices) + x] = Vector3.up;
-				uvs[(y * xVertices) + x] = new Vector2((x * 2) + Mathf.Sin((y + b) * 1) * 1, (y * 2) + Mathf.Cos((x + b) * 0.5f) * 1);
-				uv2[(y * xVertices) + x] = new Vector2((x * 2) + Mathf.Sin(y + b * 0.1f) * 1, (y * 2) + Mathf.Cos((x + b * 0.5f) * 0.1f) * 1);
+				uvs[(y * xVertices) + x] = new Vector2((x * 2) + Mathf.Sin((y + distortTime) * 1) * 1, (y * 2) + Mathf.Cos((x + distortTime) * 0.5f) * 1);
+				uv2[(y * xVertices) + x] = new Vector2((x * 2) + Mathf.Sin(y + distortTime * 0.1f) * 1, (y * 2) + Mathf.Cos((x + distortTime * 0.5f) * 0.1f) * 1);
 			}
 		}
 
